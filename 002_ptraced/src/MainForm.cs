@@ -1,0 +1,666 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ptrace;
+using ScintillaNET;
+
+namespace ptraced
+{
+    // Represents persistent configuration state.
+    public class RegConfig : Tools.RegConfigKey
+    {
+        public readonly ptraced.Tools.RegConfigBool ReloadLastTracesOnStartup;
+        public readonly ptraced.Tools.RegConfigBool WhitespaceVisible;
+        public readonly ptraced.Tools.RegConfigBool SmartBookmarksVisible;
+        public readonly ptraced.Tools.RegConfigBool EolVisible;
+        public readonly ptraced.Tools.RegConfigBool SaveSessionOnClose;
+        public readonly ptraced.Tools.RegConfigString LastSessionString;
+        public readonly ptraced.Tools.RegConfigString LastOpenFolder;
+
+        public RegConfig() :
+            base(@"Software\QUAREREX\ptraced")
+        {
+            ReloadLastTracesOnStartup = new Tools.RegConfigBool(this, "ReloadLastTracesOnStartup", false);
+
+            LastOpenFolder = new ptraced.Tools.RegConfigString(this, "LastOpenFolder",
+                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "VelneRex"));
+
+            WhitespaceVisible = new ptraced.Tools.RegConfigBool(this, "WhitespaceVisible", false);
+            EolVisible = new ptraced.Tools.RegConfigBool(this, "EolVisible", false);
+            SaveSessionOnClose = new ptraced.Tools.RegConfigBool(this, "SaveSessionOnClose", true);
+            SmartBookmarksVisible = new ptraced.Tools.RegConfigBool(this, "SmartBookmarksVisible", true);
+            LastSessionString = new ptraced.Tools.RegConfigString(this, "LastSessionString", "");
+        }
+    }
+
+    // Simple class representing the last sort state of a sortable list view.
+    public class SortState
+    {
+        public int SortColumn;
+        public bool SortAscending;
+
+        public SortState()
+        {
+            // -1 means no column has been sorted yet, so the first click on any column sorts
+            // ascending.
+            SortColumn = -1;
+            SortAscending = true;
+        }
+    }
+
+    // Each opened trace file is represented by an instance of this class. Renders its content in a Scintilla editor.
+    public class TraceFileEditor
+    {
+        public TraceFile TraceFile;
+
+        private MainForm MainForm;
+
+        public Scintilla Scintilla;
+
+        public SortState ModulesSortState = new SortState();
+        public SortState LevelsSortState = new SortState();
+        public SortState ThreadsSortState = new SortState();
+        public SortState BookmarksSortState = new SortState();
+
+        public static bool IsActivateRunning { get; private set; }
+
+        public string Filename { get; private set; }
+
+        public int NumberOfLines { get { return Scintilla.Lines.Count; } }
+
+        /// <summary>
+        /// Scintilla lines are 0-based. This property is 1-based, while GoToLine takes a 0-based
+        /// index.
+        /// </summary>
+        public int CurrentLine { get { return Scintilla.CurrentLine + 1; } }
+
+        public TraceFileEditor(string filename)
+        {
+            Filename = filename;
+        }
+
+        private const int FIND_TEXT_INDICATOR_NUM = 8;
+        private const int BOOKMARK_MARGIN = 1;
+        private const int BOOKMARK_MARKER = 3;
+
+        /// <summary>
+        /// Builds the tab page and editor, loads the file, and applies styles, margins and
+        /// indicators. MainForm must be set before Reload, which asserts it and fills the form's
+        /// lists.
+        /// </summary>
+        public void Render(MainForm mainForm)
+        {
+            MainForm = mainForm;
+
+            // Prep the Scintilla control
+            var page = new TabPage();
+
+            // The trailing spaces widen the tab caption.
+            page.Text = String.Format("{0}        ", Path.GetFileName(Filename));
+
+            Scintilla = new Scintilla();
+            page.Controls.Add(Scintilla);
+            Scintilla.Width = page.Width;
+            Scintilla.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            // The font is set here for the first load. Styles are then reset after Reload and set
+            // again in full.
+            Scintilla.Styles[Style.Default].Font = "Courier New";
+
+            page.Tag = this;
+
+            Reload();
+
+            Scintilla.Margins[0].Width = 60;
+
+            // StyleClearAll copies the default style to every style. So the font and size must be
+            // set before it, and the per-style colours after it. Styles 0 to 3 are the ones
+            // TraceLexer is expected to use.
+            Scintilla.StyleResetDefault();
+            Scintilla.Styles[Style.Default].Font = "Courier New";
+            Scintilla.Styles[Style.Default].Size = 12;
+            Scintilla.StyleClearAll();
+            Scintilla.Styles[0].ForeColor = Color.Black;
+            Scintilla.Styles[1].ForeColor = Color.Blue;
+            Scintilla.Styles[2].ForeColor = Color.Red;
+            Scintilla.Styles[2].BackColor = Color.Ivory;
+            Scintilla.Styles[3].ForeColor = Color.Purple;
+
+            Scintilla.Lexer = Lexer.Container;
+            Scintilla.StyleNeeded += Scintilla_StyleNeeded;
+
+            // Configure the bookmark margin
+            var margin = Scintilla.Margins[BOOKMARK_MARGIN];
+            margin.Width = 16;
+            margin.Sensitive = true;
+            margin.Type = MarginType.Symbol;
+            // A mask of all bits lets this symbol margin show every marker, including
+            // BOOKMARK_MARKER 3.
+            margin.Mask = uint.MaxValue;
+            margin.Cursor = MarginCursor.Arrow;
+
+            // Configure the bookmark marker
+            var marker = Scintilla.Markers[BOOKMARK_MARKER];
+            marker.Symbol = MarkerSymbol.Bookmark;
+            marker.SetBackColor(Color.DeepSkyBlue);
+            marker.SetForeColor(Color.Black);
+
+            // Hook-up the margin click event
+            Scintilla.MarginClick += Scintilla_MarginClick;
+
+            // Indicator 8 marks found text. IndicatorCurrent must be set before
+            // IndicatorClearRange, which works on the current indicator.
+            Scintilla.IndicatorCurrent = FIND_TEXT_INDICATOR_NUM;
+            Scintilla.IndicatorClearRange(0, Scintilla.TextLength);
+            Scintilla.Indicators[FIND_TEXT_INDICATOR_NUM].Style = IndicatorStyle.StraightBox;
+            Scintilla.Indicators[FIND_TEXT_INDICATOR_NUM].Under = true;
+            Scintilla.Indicators[FIND_TEXT_INDICATOR_NUM].ForeColor = Color.Green;
+            Scintilla.Indicators[FIND_TEXT_INDICATOR_NUM].OutlineAlpha = 50;
+            Scintilla.Indicators[FIND_TEXT_INDICATOR_NUM].Alpha = 30;
+
+
+            Scintilla.WhitespaceSize = 2;
+            Scintilla.ViewWhitespace = MainForm.Config.WhitespaceVisible.Value ? WhitespaceMode.VisibleAlways : WhitespaceMode.Invisible;
+            Scintilla.SetWhitespaceForeColor(true, Color.Gray);
+
+            Scintilla.ViewEol = MainForm.Config.EolVisible.Value;
+
+            MainForm.tabControl1.TabPages.Add(page);
+        }
+
+        public void RefreshWhitespaceVisibility(bool visible)
+        {
+            Scintilla.ViewWhitespace = visible ? WhitespaceMode.VisibleAlways : WhitespaceMode.Invisible;
+        }
+
+        /// <summary>
+        /// Rereads the file from disk and replaces the editor text. Filters and bookmarks are not
+        /// reapplied. The side lists are rebuilt from the new TraceFile.
+        /// </summary>
+        public void Reload()
+        {
+            Trace.Assert(MainForm != null);
+            TraceFile = new TraceFile(Filename);
+            Scintilla.Text = TraceFile.UnfilteredText;
+            Activate();
+        }
+
+        void Scintilla_MarginClick(object sender, MarginClickEventArgs e)
+        {
+            if (e.Margin == BOOKMARK_MARGIN)
+            {
+                var line = Scintilla.Lines[Scintilla.LineFromPosition(e.Position)];
+
+                // MarkerGet returns a bit mask of the markers on the line. Bit BOOKMARK_MARKER
+                // (value 8) tells whether the bookmark is set.
+                if ((line.MarkerGet() & (1 << BOOKMARK_MARKER)) > 0)
+                {
+                    // Remove existing bookmark
+                    line.MarkerDelete(BOOKMARK_MARKER);
+                }
+                else
+                {
+                    // Add bookmark
+                    line.MarkerAdd(BOOKMARK_MARKER);
+                }
+            }
+        }
+
+        public void ToggleBookmark()
+        {
+            var line = Scintilla.Lines[Scintilla.LineFromPosition(Scintilla.CurrentPosition)];
+
+            if ((line.MarkerGet() & (1 << BOOKMARK_MARKER)) > 0)
+            {
+                // Remove existing bookmark
+                line.MarkerDelete(BOOKMARK_MARKER);
+            }
+            else
+            {
+                // Add bookmark
+                line.MarkerAdd(BOOKMARK_MARKER);
+            }
+        }
+
+        public void GoToLine(int line)
+        {
+            // The view is scrolled past the target first, so that the final Goto leaves the target
+            // line about mid-screen instead of at the edge. With 40 lines on screen, jumping up to
+            // line 100 first visits line 80. Jumping down visits line 120, and then line 100.
+            if (line < CurrentLine)
+            {
+                // Near the top or bottom of the text the offset line would fall outside the
+                // document, so the pre-scroll is skipped there.
+                if (line > Scintilla.LinesOnScreen / 2)
+                {
+                    Scintilla.Lines[line - Scintilla.LinesOnScreen / 2].Goto();
+                }
+            }
+            else if (line > CurrentLine)
+            {
+                if (line < NumberOfLines - Scintilla.LinesOnScreen / 2)
+                {
+                    Scintilla.Lines[line + Scintilla.LinesOnScreen / 2].Goto();
+                }
+            }
+
+            Scintilla.Lines[line].Goto();
+        }
+
+        public void ClearAllBookmarks()
+        {
+            // Each pass searches from line 0 again after deleting a marker. The loop ends when
+            // MarkerNext reports -1, meaning no bookmark remains.
+            var lineNumber = Scintilla.Lines[0].MarkerNext(1 << BOOKMARK_MARKER);
+            while (lineNumber != -1)
+            {
+                Scintilla.Lines[lineNumber].MarkerDelete(BOOKMARK_MARKER);
+                lineNumber = Scintilla.Lines[0].MarkerNext(1 << BOOKMARK_MARKER);
+            }
+        }
+
+        public void GoToNextBookmark()
+        {
+            // The search starts on the line after the caret, so a bookmark on the current line
+            // does not match itself again.
+            var startLine = Scintilla.LineFromPosition(Scintilla.CurrentPosition) + 1;
+            var bookmarkLine = Scintilla.Lines[startLine].MarkerNext(1 << BOOKMARK_MARKER);
+            if (bookmarkLine != -1)
+            {
+                GoToLine(bookmarkLine);
+                return;
+            }
+
+            startLine = Scintilla.LineFromPosition(0) + 1;
+            bookmarkLine = Scintilla.Lines[startLine].MarkerNext(1 << BOOKMARK_MARKER);
+            if (bookmarkLine != -1)
+            {
+                GoToLine(bookmarkLine);
+            }
+        }
+
+        public Boolean HasBookmarks
+        {
+            // MarkerNext from line 0 returns -1 when no line carries the bookmark marker.
+            get { return Scintilla.Lines[0].MarkerNext(1 << BOOKMARK_MARKER) >= 0; }
+        }
+
+        public void GoToPreviousBookmark()
+        {
+            var startLine = Scintilla.LineFromPosition(Scintilla.CurrentPosition) - 1;
+            // The search starts on the line before the caret and runs upward. If none is found, it
+            // repeats from the last line.
+            var bookmarkLine = Scintilla.Lines[startLine].MarkerPrevious(1 << BOOKMARK_MARKER);
+            if (bookmarkLine != -1)
+            {
+                GoToLine(bookmarkLine);
+                return;
+            }
+
+            // LineFromPosition with int.MaxValue gives the last line of the text.
+            startLine = Scintilla.LineFromPosition(int.MaxValue) - 1;
+            bookmarkLine = Scintilla.Lines[startLine].MarkerPrevious(1 << BOOKMARK_MARKER);
+            if (bookmarkLine != -1)
+            {
+                GoToLine(bookmarkLine);
+            }
+        }
+
+        private void Scintilla_StyleNeeded(object sender, StyleNeededEventArgs e)
+        {
+            // With the container lexer, Scintilla asks for styling only from the end of the
+            // already styled text up to e.Position. TraceLexer styles exactly that range.
+            var startPos = Scintilla.GetEndStyled();
+            var endPos = e.Position;
+            TraceLexer.Style(Scintilla, startPos, endPos);
+        }
+
+        public void RefreshSmartBookmarks()
+        {
+            // IsActivateRunning is set while list views are refilled. Code watching it can tell
+            // these programmatic changes, such as Checked being set on new items, from user
+            // actions.
+            IsActivateRunning = true;
+            FillSmartBookmarksListView(TraceFile.SmartBookmarks, MainForm.lvBookmarks, MainForm.ShowFunctions);
+            IsActivateRunning = false;
+        }
+
+        public void Activate()
+        {
+            // The flag is cleared only after all four lists are refilled. An exception in a fill
+            // would leave it set, because there is no finally block.
+            IsActivateRunning = true;
+            FillModuleInfoListView(TraceFile.ModuleInfos, MainForm.lvModules);
+            FillLevelInfoListView(TraceFile.LevelInfos, MainForm.lvLevels);
+            FillThreadInfoListView(TraceFile.ThreadInfos, MainForm.lvThreads);
+            FillSmartBookmarksListView(TraceFile.SmartBookmarks, MainForm.lvBookmarks, MainForm.ShowFunctions);
+            IsActivateRunning = false;
+        }
+
+        public void SortModules(ListView listView, int nColumn)
+        {
+            // Clicking the same column again reverses the order. A click on a new column keeps the
+            // current direction.
+            if (ModulesSortState.SortColumn == nColumn)
+            {
+                ModulesSortState.SortAscending = !ModulesSortState.SortAscending;
+            }
+            ModulesSortState.SortColumn = nColumn;
+
+            switch (nColumn)
+            {
+                case 0:
+                    TraceFile.ModuleInfos.Sort(ModuleInfo.CompareByNameInstance);
+                    break;
+                case 1:
+                    TraceFile.ModuleInfos.Sort(ModuleInfo.CompareByFrequencyInstance);
+                    break;
+            }
+
+            // Reverse is applied after an ascending sort. The comparers therefore define the
+            // ascending order, and descending is only their reverse.
+            if (!ModulesSortState.SortAscending)
+            {
+                TraceFile.ModuleInfos.Reverse();
+            }
+
+            FillModuleInfoListView(TraceFile.ModuleInfos, listView);
+        }
+
+        public void SortLevels(ListView listView, int nColumn)
+        {
+            if (LevelsSortState.SortColumn == nColumn)
+            {
+                LevelsSortState.SortAscending = !LevelsSortState.SortAscending;
+            }
+            LevelsSortState.SortColumn = nColumn;
+
+            switch (nColumn)
+            {
+                case 0:
+                    TraceFile.LevelInfos.Sort(LevelInfo.CompareByNameInstance);
+                    break;
+                case 1:
+                    TraceFile.LevelInfos.Sort(LevelInfo.CompareByFrequencyInstance);
+                    break;
+                case 2:
+                    TraceFile.LevelInfos.Sort(LevelInfo.CompareByCountInstance);
+                    break;
+            }
+
+            if (!LevelsSortState.SortAscending)
+            {
+                TraceFile.LevelInfos.Reverse();
+            }
+
+            FillLevelInfoListView(TraceFile.LevelInfos, listView);
+        }
+
+        public void SortThreadInfos(ListView listView, int nColumn)
+        {
+            if (ThreadsSortState.SortColumn == nColumn)
+            {
+                ThreadsSortState.SortAscending = !ThreadsSortState.SortAscending;
+            }
+            ThreadsSortState.SortColumn = nColumn;
+
+            switch (nColumn)
+            {
+                case 0:
+                    TraceFile.ThreadInfos.Sort(ThreadInfo.CompareByThreadIdInstance);
+                    break;
+                case 1:
+                    TraceFile.ThreadInfos.Sort(ThreadInfo.CompareByFrequencyInstance);
+                    break;
+                case 2:
+                    TraceFile.ThreadInfos.Sort(ThreadInfo.CompareByThreadNameInstance);
+                    break;
+            }
+
+            if (!ThreadsSortState.SortAscending)
+            {
+                TraceFile.ThreadInfos.Reverse();
+            }
+
+            FillThreadInfoListView(TraceFile.ThreadInfos, listView);
+        }
+
+        public void SortBookmarks(ListView listView, int nColumn)
+        {
+            if (BookmarksSortState.SortColumn == nColumn)
+            {
+                BookmarksSortState.SortAscending = !BookmarksSortState.SortAscending;
+            }
+            BookmarksSortState.SortColumn = nColumn;
+
+            switch (nColumn)
+            {
+                case 0:
+                    TraceFile.SmartBookmarks.Sort(SmartBookmark.CompareByTimestampInstance);
+                    break;
+                case 1:
+                    TraceFile.SmartBookmarks.Sort(SmartBookmark.CompareByNameInstance);
+                    break;
+            }
+
+            if (!BookmarksSortState.SortAscending)
+            {
+                TraceFile.SmartBookmarks.Reverse();
+            }
+
+            FillSmartBookmarksListView(TraceFile.SmartBookmarks, listView, MainForm.ShowFunctions);
+        }
+
+        private static void FillModuleInfoListView(List<ModuleInfo> items, ListView listView)
+        {
+            listView.Items.Clear();
+            foreach (var ci in items)
+            {
+                var lvi = new ListViewItem(ci.Module);
+                // New rows start checked, so every module, level and thread is shown until the
+                // user unchecks one.
+                lvi.Checked = true;
+                lvi.Tag = ci;
+                // The "00.00" format pads to two integer digits. For example, 5.5 is shown as
+                // 05.50.
+                lvi.SubItems.Add(String.Format("{0:00.00}", ci.Percent));
+                listView.Items.Add(lvi);
+            }
+        }
+
+        private static void FillLevelInfoListView(List<LevelInfo> items, ListView listView)
+        {
+            listView.Items.Clear();
+            foreach (var ti in items)
+            {
+                var lvi = new ListViewItem(ti.Level);
+                lvi.Checked = true;
+                lvi.Tag = ti;
+                lvi.SubItems.Add(String.Format("{0:00.00}", ti.Percent));
+                lvi.SubItems.Add(ti.NumberOfMatchingBlocks.ToString());
+                listView.Items.Add(lvi);
+            }
+        }
+
+        public static ListViewItem ListViewItemFromSmartBookmark(SmartBookmark sm)
+        {
+            var dateTime = sm.BlockReference.Timestamp;
+            var lvi = new ListViewItem(dateTime.ToString("MM.dd HH:mm:ss"));
+            lvi.Tag = sm;
+            lvi.SubItems.Add(sm.Text);
+            lvi.ToolTipText = sm.CompleteText;
+
+            switch (sm.SmartBookmarkType)
+            {
+                case ptrace.SmartBookmarkType.Entry:
+                    lvi.ForeColor = Color.CadetBlue;
+                    break;
+                case ptrace.SmartBookmarkType.Method:
+                    lvi.ForeColor = Color.DarkBlue;
+                    break;
+                case ptrace.SmartBookmarkType.PossibleAbort:
+                    lvi.ForeColor = Color.DarkGreen;
+                    break;
+                case ptrace.SmartBookmarkType.Return:
+                    lvi.ForeColor = Color.DarkRed;
+                    break;
+                case ptrace.SmartBookmarkType.Exception:
+                    lvi.ForeColor = Color.Red;
+                    break;
+                case ptrace.SmartBookmarkType.SearchLocation:
+                    lvi.ForeColor = Color.OrangeRed;
+                    break;
+                case ptrace.SmartBookmarkType.MethodCalIed:
+                    lvi.ForeColor = Color.RoyalBlue;
+                    break;
+                case ptrace.SmartBookmarkType.MethodSucessfullyPerformed:
+                    lvi.ForeColor = Color.OliveDrab;
+                    break;
+                case ptrace.SmartBookmarkType.Error:
+                    lvi.ForeColor = Color.Red;
+                    break;
+                default:
+                    lvi.ForeColor = Color.Black;
+                    break;
+            }
+            return lvi;
+        }
+
+        private static void FillSmartBookmarksListView(List<SmartBookmark> items, ListView listView, bool showFunctions)
+        {
+            listView.Items.Clear();
+            foreach (var smartBookmark in items)
+            {
+                // Unless showFunctions is set, Method, PossibleAbort and Return entries are
+                // hidden. The hidden entries stay in the list, so sorting still covers them.
+                if (showFunctions || (smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.Method &&
+                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.PossibleAbort &&
+                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.Return))
+                {
+                    listView.Items.Add(ListViewItemFromSmartBookmark(smartBookmark));
+                }
+            }
+        }
+
+        private static void FillThreadInfoListView(List<ThreadInfo> items, ListView listView)
+        {
+            listView.Items.Clear();
+            foreach (var ti in items)
+            {
+                var lvi = new ListViewItem(ti.ThreadId);
+                lvi.Checked = true;
+                lvi.Tag = ti;
+                lvi.ToolTipText = ti.ThreadName;
+                lvi.SubItems.Add(String.Format("{0:00.00}", ti.Percent));
+                lvi.SubItems.Add(ti.ThreadName);
+                listView.Items.Add(lvi);
+            }
+        }
+
+        public void FilterDisplay(HashSet<string> modules, HashSet<string> levels,
+                                  HashSet<string> threads, List<string> freeFormText)
+        {
+            // Replacing the text with the filtered view also clears markers and styling. Bookmarks
+            // set by line do not carry over.
+            Scintilla.Text = TraceFile.ApplyFilter(modules, levels, threads, freeFormText);
+        }
+
+        public bool FindNext(string textToFind, SearchFlags flags)
+        {
+            // A repeated search leaves TargetStart at the caret, because the previous match was
+            // selected from TargetStart. Starting at the caret again would find that match once
+            // more, so the start moves past it by the length of the search text.
+            if (this.Scintilla.TargetStart == this.Scintilla.CurrentPosition)
+            {
+                this.Scintilla.TargetStart = this.Scintilla.CurrentPosition + textToFind.Length;
+            }
+            else
+            {
+                this.Scintilla.TargetStart = this.Scintilla.CurrentPosition;
+            }
+
+            this.Scintilla.TargetEnd = this.Scintilla.TextLength;
+            this.Scintilla.SearchFlags = flags;
+
+            // If nothing is found between the start and the end of the text, the search wraps. It
+            // searches again from the top of the document up to the old start, so a match before
+            // the caret is still found once.
+            if (this.Scintilla.SearchInTarget(textToFind) < 0)
+            {
+                this.Scintilla.TargetEnd = this.Scintilla.TargetStart;
+                this.Scintilla.TargetStart = 0;
+                if (this.Scintilla.SearchInTarget(textToFind) < 0)
+                {
+                    return false;
+                }
+            }
+
+            // After a successful SearchInTarget, TargetStart and TargetEnd hold the bounds of the
+            // match. The caret moves there and the match is selected. The next FindNext call
+            // relies on this to detect a repeated search.
+            this.Scintilla.GotoPosition(this.Scintilla.TargetStart);
+            this.Scintilla.SelectionStart = this.Scintilla.TargetStart;
+            this.Scintilla.SelectionEnd = this.Scintilla.TargetEnd;
+            return true;
+        }
+
+        // Search backwards. 
+        public bool FindPrevious(string textToFind, SearchFlags flags)
+        {
+            // Scintilla searches backwards when TargetStart is greater than TargetEnd. So this
+            // searches from just before the caret back to position 0. The caret sits at the start
+            // of the selected match, so starting one position earlier skips that match.
+            this.Scintilla.TargetEnd = 0;
+            // At position 0 there is nothing before the caret, and subtracting one would give -1.
+            // The start is clamped to 0 instead.
+            if (this.Scintilla.CurrentPosition > 0)
+            {
+                this.Scintilla.TargetStart = this.Scintilla.CurrentPosition - 1;
+            }
+            else
+            {
+                this.Scintilla.TargetStart = 0;
+            }
+
+            this.Scintilla.SearchFlags = flags;
+            if (this.Scintilla.SearchInTarget(textToFind) < 0)
+            {
+                // The backward search wraps. It searches again from the end of the text back down
+                // to the caret, so a match after the caret is found when nothing lies before it.
+                this.Scintilla.TargetEnd = this.Scintilla.CurrentPosition;
+                this.Scintilla.TargetStart = this.Scintilla.TextLength;
+                if (this.Scintilla.SearchInTarget(textToFind) < 0)
+                {
+                    return false;
+                }
+            }
+
+            this.Scintilla.GotoPosition(this.Scintilla.TargetStart);
+            this.Scintilla.SelectionStart = this.Scintilla.TargetStart;
+            this.Scintilla.SelectionEnd = this.Scintilla.TargetEnd;
+            return true;
+        }
+
+        // Goes to the passed-in smart bookmark
+        public void GoToSmartBookmark(TraceInfoItem sm)
+        {
+            // Searches the whole text case-sensitively for the item's IdString and selects the
+            // complete first line that contains it. If the string is absent, nothing moves.
+            this.Scintilla.TargetStart = 0;
+            this.Scintilla.TargetEnd = this.Scintilla.TextLength;
+            this.Scintilla.SearchFlags = SearchFlags.MatchCase;
+
+            if (this.Scintilla.SearchInTarget(sm.IdString) >= 0)
+            {
+                var line = Scintilla.LineFromPosition(this.Scintilla.TargetStart);
+                GoToLine(line);
+                var l = Scintilla.Lines[line];
+                this.Scintilla.SelectionStart = l.Position;
+                this.Scintilla.SelectionEnd = l.EndPosition;
+            }
+        }
+    }
+}
