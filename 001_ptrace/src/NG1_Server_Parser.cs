@@ -175,7 +175,7 @@ namespace ptrace
 
 			/// <summary>
 			/// A block spans from its header line up to the line before the next header. The last
-			/// block keeps whatever end index its constructor sets, because nothing here closes it.
+			/// block reaches up to the end of the file.
 			/// </summary>
 			public override void ParseLines()
 			{
@@ -209,6 +209,12 @@ namespace ptrace
 					}
 
 					indexOfCurrentLine++;
+				}
+
+				// the last block reaches up to the end of the file
+				if (previousBlockInfo != null)
+				{
+					previousBlockInfo.IndexOfLastLineInBlock = indexOfCurrentLine - 1;
 				}
 			}
 

@@ -41,8 +41,8 @@ namespace ptrace
             this.SmartBookmarkType = smartBookmarkType;
 
             // Prefixes: "- " for events, "> " for calls and "< " for both kinds of return, so a
-            // successful and a failed return look the same in Text. Other and unknown values keep
-            // the caption unchanged.
+            // successful and a failed return look the same in Text. GenericInfo and all other values
+            // keep the caption unchanged.
             switch (SmartBookmarkType)
             {
                 case SmartBookmarkType.Event:
@@ -57,7 +57,7 @@ namespace ptrace
                 case SmartBookmarkType.FailedMethodReturn:
                     Text = "< " + text;
                     break;
-                case SmartBookmarkType.Other:
+                case SmartBookmarkType.GenericInfo:
                 default:
                     Text = text;
                     break;

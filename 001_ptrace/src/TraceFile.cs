@@ -32,8 +32,8 @@ namespace ptrace
 
             int numberOfLines = 0;
 
-            // Takes the lines strictly between the first and last line of the block.
-            for (int n = bi.IndexOfFirstLineInBlock + 1; n < bi.IndexOfLastLineInBlock; n++)
+            // Takes the lines after the header, up to and including the last line of the block.
+            for (int n = bi.IndexOfFirstLineInBlock + 1; n <= bi.IndexOfLastLineInBlock; n++)
             {
                 sb.AppendLine(Lines[n]);
 

@@ -676,6 +676,12 @@ namespace ptrace
 					indexOfCurrentLine++;
 				}
 
+				// the last block reaches up to the end of the file
+				if (previousBlockInfo != null)
+				{
+					previousBlockInfo.IndexOfLastLineInBlock = indexOfCurrentLine - 1;
+				}
+
 				// Replacements are applied after the loop because the foreach above enumerates
 				// Lines.
 				foreach (int i in replaceLine.Keys)
