@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ptraced.Tests
 {

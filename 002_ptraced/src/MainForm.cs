@@ -495,31 +495,31 @@ namespace ptraced
 
             switch (sm.SmartBookmarkType)
             {
-                case ptrace.SmartBookmarkType.Entry:
+                case ptrace.SmartBookmarkType.Event:
                     lvi.ForeColor = Color.CadetBlue;
                     break;
-                case ptrace.SmartBookmarkType.Method:
+                case ptrace.SmartBookmarkType.MethodCall:
                     lvi.ForeColor = Color.DarkBlue;
                     break;
-                case ptrace.SmartBookmarkType.PossibleAbort:
+                case ptrace.SmartBookmarkType.SuccessfullMethodReturn:
                     lvi.ForeColor = Color.DarkGreen;
                     break;
-                case ptrace.SmartBookmarkType.Return:
+                case ptrace.SmartBookmarkType.FailedMethodReturn:
                     lvi.ForeColor = Color.DarkRed;
                     break;
-                case ptrace.SmartBookmarkType.Exception:
+                case ptrace.SmartBookmarkType.GenericFailure:
                     lvi.ForeColor = Color.Red;
                     break;
-                case ptrace.SmartBookmarkType.SearchLocation:
+                case ptrace.SmartBookmarkType.TransactionRequest:
                     lvi.ForeColor = Color.OrangeRed;
                     break;
-                case ptrace.SmartBookmarkType.MethodCalIed:
+                case ptrace.SmartBookmarkType.BeginRequest:
                     lvi.ForeColor = Color.RoyalBlue;
                     break;
-                case ptrace.SmartBookmarkType.MethodSucessfullyPerformed:
+                case ptrace.SmartBookmarkType.EndRequestSuccessfully:
                     lvi.ForeColor = Color.OliveDrab;
                     break;
-                case ptrace.SmartBookmarkType.Error:
+                case ptrace.SmartBookmarkType.EndRequestWithFailure:
                     lvi.ForeColor = Color.Red;
                     break;
                 default:
@@ -534,11 +534,11 @@ namespace ptraced
             listView.Items.Clear();
             foreach (var smartBookmark in items)
             {
-                // Unless showFunctions is set, Method, PossibleAbort and Return entries are
+                // Unless showFunctions is set, method calls and their returns are
                 // hidden. The hidden entries stay in the list, so sorting still covers them.
-                if (showFunctions || (smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.Method &&
-                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.PossibleAbort &&
-                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.Return))
+                if (showFunctions || (smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.MethodCall &&
+                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.SuccessfullMethodReturn &&
+                    smartBookmark.SmartBookmarkType != ptrace.SmartBookmarkType.FailedMethodReturn))
                 {
                     listView.Items.Add(ListViewItemFromSmartBookmark(smartBookmark));
                 }
@@ -661,6 +661,158 @@ namespace ptraced
                 this.Scintilla.SelectionStart = l.Position;
                 this.Scintilla.SelectionEnd = l.EndPosition;
             }
+        }
+    }
+
+    // The main window: a tab with a TraceFileEditor for each open trace, beside the lists of the selected one.
+    public partial class MainForm : Form
+    {
+        public readonly RegConfig Config = new RegConfig();
+
+        // whether the bookmark list shows method calls and their returns
+        public bool ShowFunctions;
+
+        public MainForm()
+        {
+            InitializeComponent();
+
+            Text = "ptraced " + AppVersion.Value;
+            smartBookmarksToolStripMenuItem.Checked = Config.SmartBookmarksVisible.Value;
+            splitContainer2.Panel2Collapsed = !Config.SmartBookmarksVisible.Value;
+        }
+
+        private TraceFileEditor SelectedEditor
+        {
+            get { return tabControl1.SelectedTab == null ? null : (TraceFileEditor)tabControl1.SelectedTab.Tag; }
+        }
+
+        // Each file gets a tab of its own, and the last one opened is selected.
+        public void OpenTraceFiles(IEnumerable<string> filenames)
+        {
+            foreach (var filename in filenames)
+            {
+                new TraceFileEditor(filename).Render(this);
+                tabControl1.SelectedIndex = tabControl1.TabCount - 1;
+            }
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog { Multiselect = true, InitialDirectory = Config.LastOpenFolder.Value })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Config.LastOpenFolder.Value = Path.GetDirectoryName(dialog.FileNames[0]);
+                    OpenTraceFiles(dialog.FileNames);
+                }
+            }
+        }
+
+        private void reloadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.Reload();
+            }
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.Activate();
+            }
+        }
+
+        // Hides the blocks of the unchecked modules, levels and threads, and shows only those that
+        // hold one of the filter box's texts (separated by ';').
+        private void FilterDisplay()
+        {
+            if (SelectedEditor == null || TraceFileEditor.IsActivateRunning)
+            {
+                return;
+            }
+
+            SelectedEditor.FilterDisplay(
+                UncheckedItems(lvModules, item => ((ModuleInfo)item.Tag).Module),
+                UncheckedItems(lvLevels, item => ((LevelInfo)item.Tag).Level),
+                UncheckedItems(lvThreads, item => ((ThreadInfo)item.Tag).ThreadId),
+                tbFilter.Text.Split(';').ToList());
+        }
+
+        private static HashSet<string> UncheckedItems(ListView listView, Func<ListViewItem, string> key)
+        {
+            return new HashSet<string>(listView.Items.Cast<ListViewItem>().Where(item => !item.Checked).Select(key));
+        }
+
+        private void listView_ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            FilterDisplay();
+        }
+
+        private void tbFilter_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                FilterDisplay();
+            }
+        }
+
+        private void lvModules_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.SortModules(lvModules, e.Column);
+            }
+        }
+
+        private void lvLevels_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.SortLevels(lvLevels, e.Column);
+            }
+        }
+
+        private void lvThreads_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.SortThreadInfos(lvThreads, e.Column);
+            }
+        }
+
+        private void lvBookmarks_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.SortBookmarks(lvBookmarks, e.Column);
+            }
+        }
+
+        // A bookmark leads to its block, a module, level or thread to its first block.
+        private void listView_ItemActivate(object sender, EventArgs e)
+        {
+            var listView = (ListView)sender;
+            if (SelectedEditor != null && listView.SelectedItems.Count > 0)
+            {
+                SelectedEditor.GoToSmartBookmark((TraceInfoItem)listView.SelectedItems[0].Tag);
+            }
+        }
+
+        private void showFunctionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowFunctions = showFunctionsToolStripMenuItem.Checked;
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.RefreshSmartBookmarks();
+            }
+        }
+
+        private void smartBookmarksToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Config.SmartBookmarksVisible.Value = smartBookmarksToolStripMenuItem.Checked;
+            splitContainer2.Panel2Collapsed = !smartBookmarksToolStripMenuItem.Checked;
         }
     }
 }
