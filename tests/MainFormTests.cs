@@ -143,5 +143,121 @@ namespace ptraced.Tests
             Assert.True(form.splitContainer2.Panel2Collapsed);
             Assert.False(form.Config.SmartBookmarksVisible.Value);
         }
+
+        [Fact]
+        public void SearchFindsNextAndPreviousAndKeepsItsHistory()
+        {
+            form.OpenTraceFiles(new[] { ClientTrace() });
+            var scintilla = Editor.Scintilla;
+            int first = scintilla.Text.IndexOf("OpenAccount");
+            int second = scintilla.Text.IndexOf("OpenAccount", first + 1);
+
+            form.findNextToolStripMenuItem.PerformClick();
+            Assert.Empty(form.cbSearch.Items);
+
+            form.cbSearch.Text = "openaccount";
+            form.findNextToolStripMenuItem.PerformClick();
+            Assert.Equal(first, scintilla.SelectionStart);
+            Assert.Equal(first + 11, scintilla.SelectionEnd);
+            form.findNextToolStripMenuItem.PerformClick();
+            Assert.Equal(second, scintilla.SelectionStart);
+            form.findNextToolStripMenuItem.PerformClick();
+            Assert.Equal(first, scintilla.SelectionStart);
+            form.findPreviousToolStripMenuItem.PerformClick();
+            Assert.Equal(second, scintilla.SelectionStart);
+            form.findPreviousToolStripMenuItem.PerformClick();
+            Assert.Equal(first, scintilla.SelectionStart);
+
+            form.cbMatchCase.Checked = true;
+            form.findNextToolStripMenuItem.PerformClick();
+            Assert.Equal(first, scintilla.SelectionStart);
+
+            form.cbSearch.Text = "alpha";
+            form.findNextToolStripMenuItem.PerformClick();
+            using (var next = new MainForm())
+            {
+                Assert.Equal(new object[] { "alpha", "openaccount" }, next.cbSearch.Items.Cast<object>());
+            }
+        }
+
+        [Fact]
+        public void LineBookmarksToggleStepAndClear()
+        {
+            form.OpenTraceFiles(new[] { ClientTrace() });
+            var editor = Editor;
+            Assert.False(form.nextBookmarkToolStripMenuItem.Enabled);
+
+            form.toggleBookmarkToolStripMenuItem.PerformClick();
+            editor.GoToLine(4);
+            form.toggleBookmarkToolStripMenuItem.PerformClick();
+            Assert.True(form.nextBookmarkToolStripMenuItem.Enabled);
+            Assert.True(form.previousBookmarkToolStripMenuItem.Enabled);
+
+            // stepping wraps around both ends of the text
+            form.nextBookmarkToolStripMenuItem.PerformClick();
+            Assert.Equal(1, editor.CurrentLine);
+            form.nextBookmarkToolStripMenuItem.PerformClick();
+            Assert.Equal(5, editor.CurrentLine);
+            form.previousBookmarkToolStripMenuItem.PerformClick();
+            Assert.Equal(1, editor.CurrentLine);
+
+            form.clearAllBookmarksToolStripMenuItem.PerformClick();
+            Assert.False(editor.HasBookmarks);
+            Assert.False(form.clearAllBookmarksToolStripMenuItem.Enabled);
+
+            editor.GoToLine(editor.NumberOfLines - 1);
+            form.toggleBookmarkToolStripMenuItem.PerformClick();
+            editor.GoToLine(2);
+            form.previousBookmarkToolStripMenuItem.PerformClick();
+            Assert.Equal(editor.NumberOfLines, editor.CurrentLine);
+        }
+
+        [Fact]
+        public void WhitespaceAndEndOfLineReachTheEditorsAndTheSettings()
+        {
+            form.OpenTraceFiles(new[] { ClientTrace(), ClientTrace() });
+
+            form.whitespaceToolStripMenuItem.PerformClick();
+            form.endOfLineToolStripMenuItem.PerformClick();
+
+            foreach (TabPage page in form.tabControl1.TabPages)
+            {
+                Assert.Equal(ScintillaNET.WhitespaceMode.VisibleAlways, ((TraceFileEditor)page.Tag).Scintilla.ViewWhitespace);
+                Assert.True(((TraceFileEditor)page.Tag).Scintilla.ViewEol);
+            }
+            Assert.True(new RegConfig().WhitespaceVisible.Value);
+            Assert.True(new RegConfig().EolVisible.Value);
+        }
+
+        [Fact]
+        public void ASessionSavedOnCloseIsReopened()
+        {
+            var first = ClientTrace();
+            var gone = ClientTrace();
+            Assert.True(form.saveSessionOnCloseToolStripMenuItem.Checked);
+            form.reloadLastTracesOnStartupToolStripMenuItem.PerformClick();
+            form.OpenTraceFiles(new[] { first, gone });
+            form.Close();
+            File.Delete(gone);
+
+            using (var next = new MainForm())
+            {
+                Assert.Equal(new[] { first }, next.tabControl1.TabPages.Cast<TabPage>().Select(page => ((TraceFileEditor)page.Tag).Filename));
+            }
+        }
+
+        [Fact]
+        public void ThreadSummaryCountsThreadsPerDescription()
+        {
+            form.OpenTraceFiles(new[] { TraceFiles.Write("threads.log",
+                "[07.03.2020 10:11:12.100 1 345 INFO core]",
+                "IThreadProc(<Worker>)",
+                "[07.03.2020 10:11:12.200 2 345 INFO core]",
+                "pool <Worker> 3",
+                "[07.03.2020 10:11:12.300 3 345 INFO core]",
+                "main loop") });
+
+            Assert.Equal(new[] { "Worker: 2", "main loop: 1" }, form.ThreadSummary().Split(new[] { Environment.NewLine }, StringSplitOptions.None).OrderBy(l => l, StringComparer.Ordinal));
+        }
     }
 }

@@ -35,9 +35,26 @@ namespace ptraced
             this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showFunctionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.smartBookmarksToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.whitespaceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.endOfLineToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.threadSummaryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.searchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.findNextToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.findPreviousToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.bookmarksToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toggleBookmarkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.nextBookmarkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.previousBookmarkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.clearAllBookmarksToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveSessionOnCloseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.reloadLastTracesOnStartupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblFilter = new System.Windows.Forms.Label();
             this.tbFilter = new System.Windows.Forms.TextBox();
+            this.lblSearch = new System.Windows.Forms.Label();
+            this.cbSearch = new System.Windows.Forms.ComboBox();
+            this.cbMatchCase = new System.Windows.Forms.CheckBox();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.lvModules = new System.Windows.Forms.ListView();
@@ -71,7 +88,10 @@ namespace ptraced
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileToolStripMenuItem,
-            this.viewToolStripMenuItem});
+            this.viewToolStripMenuItem,
+            this.searchToolStripMenuItem,
+            this.bookmarksToolStripMenuItem,
+            this.optionsToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(1184, 24);
@@ -107,7 +127,10 @@ namespace ptraced
             // 
             this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.showFunctionsToolStripMenuItem,
-            this.smartBookmarksToolStripMenuItem});
+            this.smartBookmarksToolStripMenuItem,
+            this.whitespaceToolStripMenuItem,
+            this.endOfLineToolStripMenuItem,
+            this.threadSummaryToolStripMenuItem});
             this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
             this.viewToolStripMenuItem.Size = new System.Drawing.Size(44, 20);
             this.viewToolStripMenuItem.Text = "&View";
@@ -128,10 +151,131 @@ namespace ptraced
             this.smartBookmarksToolStripMenuItem.Text = "&Smart bookmarks";
             this.smartBookmarksToolStripMenuItem.Click += new System.EventHandler(this.smartBookmarksToolStripMenuItem_Click);
             // 
+            // whitespaceToolStripMenuItem
+            // 
+            this.whitespaceToolStripMenuItem.CheckOnClick = true;
+            this.whitespaceToolStripMenuItem.Name = "whitespaceToolStripMenuItem";
+            this.whitespaceToolStripMenuItem.Size = new System.Drawing.Size(211, 22);
+            this.whitespaceToolStripMenuItem.Text = "&Whitespace";
+            this.whitespaceToolStripMenuItem.Click += new System.EventHandler(this.whitespaceToolStripMenuItem_Click);
+            // 
+            // endOfLineToolStripMenuItem
+            // 
+            this.endOfLineToolStripMenuItem.CheckOnClick = true;
+            this.endOfLineToolStripMenuItem.Name = "endOfLineToolStripMenuItem";
+            this.endOfLineToolStripMenuItem.Size = new System.Drawing.Size(211, 22);
+            this.endOfLineToolStripMenuItem.Text = "&End of line";
+            this.endOfLineToolStripMenuItem.Click += new System.EventHandler(this.endOfLineToolStripMenuItem_Click);
+            // 
+            // threadSummaryToolStripMenuItem
+            // 
+            this.threadSummaryToolStripMenuItem.Name = "threadSummaryToolStripMenuItem";
+            this.threadSummaryToolStripMenuItem.Size = new System.Drawing.Size(211, 22);
+            this.threadSummaryToolStripMenuItem.Text = "&Thread summary";
+            this.threadSummaryToolStripMenuItem.Click += new System.EventHandler(this.threadSummaryToolStripMenuItem_Click);
+            // 
+            // searchToolStripMenuItem
+            // 
+            this.searchToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.findNextToolStripMenuItem,
+            this.findPreviousToolStripMenuItem});
+            this.searchToolStripMenuItem.Name = "searchToolStripMenuItem";
+            this.searchToolStripMenuItem.Size = new System.Drawing.Size(54, 20);
+            this.searchToolStripMenuItem.Text = "&Search";
+            // 
+            // findNextToolStripMenuItem
+            // 
+            this.findNextToolStripMenuItem.Name = "findNextToolStripMenuItem";
+            this.findNextToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.F3;
+            this.findNextToolStripMenuItem.Size = new System.Drawing.Size(203, 22);
+            this.findNextToolStripMenuItem.Text = "Find &next";
+            this.findNextToolStripMenuItem.Click += new System.EventHandler(this.findNextToolStripMenuItem_Click);
+            // 
+            // findPreviousToolStripMenuItem
+            // 
+            this.findPreviousToolStripMenuItem.Name = "findPreviousToolStripMenuItem";
+            this.findPreviousToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.F3)));
+            this.findPreviousToolStripMenuItem.Size = new System.Drawing.Size(203, 22);
+            this.findPreviousToolStripMenuItem.Text = "Find &previous";
+            this.findPreviousToolStripMenuItem.Click += new System.EventHandler(this.findPreviousToolStripMenuItem_Click);
+            // 
+            // bookmarksToolStripMenuItem
+            // 
+            this.bookmarksToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toggleBookmarkToolStripMenuItem,
+            this.nextBookmarkToolStripMenuItem,
+            this.previousBookmarkToolStripMenuItem,
+            this.clearAllBookmarksToolStripMenuItem});
+            this.bookmarksToolStripMenuItem.Name = "bookmarksToolStripMenuItem";
+            this.bookmarksToolStripMenuItem.Size = new System.Drawing.Size(78, 20);
+            this.bookmarksToolStripMenuItem.Text = "&Bookmarks";
+            // 
+            // toggleBookmarkToolStripMenuItem
+            // 
+            this.toggleBookmarkToolStripMenuItem.Name = "toggleBookmarkToolStripMenuItem";
+            this.toggleBookmarkToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.F2)));
+            this.toggleBookmarkToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.toggleBookmarkToolStripMenuItem.Text = "&Toggle";
+            this.toggleBookmarkToolStripMenuItem.Click += new System.EventHandler(this.toggleBookmarkToolStripMenuItem_Click);
+            // 
+            // nextBookmarkToolStripMenuItem
+            // 
+            this.nextBookmarkToolStripMenuItem.Enabled = false;
+            this.nextBookmarkToolStripMenuItem.Name = "nextBookmarkToolStripMenuItem";
+            this.nextBookmarkToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.F2;
+            this.nextBookmarkToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.nextBookmarkToolStripMenuItem.Text = "&Next";
+            this.nextBookmarkToolStripMenuItem.Click += new System.EventHandler(this.nextBookmarkToolStripMenuItem_Click);
+            // 
+            // previousBookmarkToolStripMenuItem
+            // 
+            this.previousBookmarkToolStripMenuItem.Enabled = false;
+            this.previousBookmarkToolStripMenuItem.Name = "previousBookmarkToolStripMenuItem";
+            this.previousBookmarkToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.F2)));
+            this.previousBookmarkToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.previousBookmarkToolStripMenuItem.Text = "&Previous";
+            this.previousBookmarkToolStripMenuItem.Click += new System.EventHandler(this.previousBookmarkToolStripMenuItem_Click);
+            // 
+            // clearAllBookmarksToolStripMenuItem
+            // 
+            this.clearAllBookmarksToolStripMenuItem.Enabled = false;
+            this.clearAllBookmarksToolStripMenuItem.Name = "clearAllBookmarksToolStripMenuItem";
+            this.clearAllBookmarksToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.clearAllBookmarksToolStripMenuItem.Text = "&Clear all";
+            this.clearAllBookmarksToolStripMenuItem.Click += new System.EventHandler(this.clearAllBookmarksToolStripMenuItem_Click);
+            // 
+            // optionsToolStripMenuItem
+            // 
+            this.optionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.saveSessionOnCloseToolStripMenuItem,
+            this.reloadLastTracesOnStartupToolStripMenuItem});
+            this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
+            this.optionsToolStripMenuItem.Size = new System.Drawing.Size(61, 20);
+            this.optionsToolStripMenuItem.Text = "&Options";
+            // 
+            // saveSessionOnCloseToolStripMenuItem
+            // 
+            this.saveSessionOnCloseToolStripMenuItem.CheckOnClick = true;
+            this.saveSessionOnCloseToolStripMenuItem.Name = "saveSessionOnCloseToolStripMenuItem";
+            this.saveSessionOnCloseToolStripMenuItem.Size = new System.Drawing.Size(243, 22);
+            this.saveSessionOnCloseToolStripMenuItem.Text = "&Save session on close";
+            this.saveSessionOnCloseToolStripMenuItem.Click += new System.EventHandler(this.saveSessionOnCloseToolStripMenuItem_Click);
+            // 
+            // reloadLastTracesOnStartupToolStripMenuItem
+            // 
+            this.reloadLastTracesOnStartupToolStripMenuItem.CheckOnClick = true;
+            this.reloadLastTracesOnStartupToolStripMenuItem.Name = "reloadLastTracesOnStartupToolStripMenuItem";
+            this.reloadLastTracesOnStartupToolStripMenuItem.Size = new System.Drawing.Size(243, 22);
+            this.reloadLastTracesOnStartupToolStripMenuItem.Text = "&Reload last traces on startup";
+            this.reloadLastTracesOnStartupToolStripMenuItem.Click += new System.EventHandler(this.reloadLastTracesOnStartupToolStripMenuItem_Click);
+            // 
             // panel1
             // 
             this.panel1.Controls.Add(this.lblFilter);
             this.panel1.Controls.Add(this.tbFilter);
+            this.panel1.Controls.Add(this.lblSearch);
+            this.panel1.Controls.Add(this.cbSearch);
+            this.panel1.Controls.Add(this.cbMatchCase);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Location = new System.Drawing.Point(0, 24);
             this.panel1.Name = "panel1";
@@ -154,6 +298,32 @@ namespace ptraced
             this.tbFilter.Size = new System.Drawing.Size(300, 20);
             this.tbFilter.TabIndex = 1;
             this.tbFilter.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbFilter_KeyDown);
+            // 
+            // lblSearch
+            // 
+            this.lblSearch.AutoSize = true;
+            this.lblSearch.Location = new System.Drawing.Point(366, 7);
+            this.lblSearch.Name = "lblSearch";
+            this.lblSearch.Size = new System.Drawing.Size(44, 13);
+            this.lblSearch.TabIndex = 2;
+            this.lblSearch.Text = "Search:";
+            // 
+            // cbSearch
+            // 
+            this.cbSearch.Location = new System.Drawing.Point(416, 3);
+            this.cbSearch.Name = "cbSearch";
+            this.cbSearch.Size = new System.Drawing.Size(250, 21);
+            this.cbSearch.TabIndex = 3;
+            // 
+            // cbMatchCase
+            // 
+            this.cbMatchCase.AutoSize = true;
+            this.cbMatchCase.Location = new System.Drawing.Point(678, 5);
+            this.cbMatchCase.Name = "cbMatchCase";
+            this.cbMatchCase.Size = new System.Drawing.Size(82, 17);
+            this.cbMatchCase.TabIndex = 4;
+            this.cbMatchCase.Text = "Match case";
+            this.cbMatchCase.UseVisualStyleBackColor = true;
             // 
             // splitContainer1
             // 
@@ -348,6 +518,7 @@ namespace ptraced
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "MainForm";
             this.Text = "ptraced";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.panel1.ResumeLayout(false);
@@ -373,9 +544,26 @@ namespace ptraced
         private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
         internal System.Windows.Forms.ToolStripMenuItem showFunctionsToolStripMenuItem;
         internal System.Windows.Forms.ToolStripMenuItem smartBookmarksToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem whitespaceToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem endOfLineToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem threadSummaryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem searchToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem findNextToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem findPreviousToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem bookmarksToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem toggleBookmarkToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem nextBookmarkToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem previousBookmarkToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem clearAllBookmarksToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem saveSessionOnCloseToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem reloadLastTracesOnStartupToolStripMenuItem;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lblFilter;
         internal System.Windows.Forms.TextBox tbFilter;
+        private System.Windows.Forms.Label lblSearch;
+        internal System.Windows.Forms.ComboBox cbSearch;
+        internal System.Windows.Forms.CheckBox cbMatchCase;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         internal System.Windows.Forms.ListView lvModules;

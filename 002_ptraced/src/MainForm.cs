@@ -274,7 +274,7 @@ namespace ptraced
                 return;
             }
 
-            startLine = Scintilla.LineFromPosition(0) + 1;
+            startLine = Scintilla.LineFromPosition(0);
             bookmarkLine = Scintilla.Lines[startLine].MarkerNext(1 << BOOKMARK_MARKER);
             if (bookmarkLine != -1)
             {
@@ -301,7 +301,7 @@ namespace ptraced
             }
 
             // LineFromPosition with int.MaxValue gives the last line of the text.
-            startLine = Scintilla.LineFromPosition(int.MaxValue) - 1;
+            startLine = Scintilla.LineFromPosition(int.MaxValue);
             bookmarkLine = Scintilla.Lines[startLine].MarkerPrevious(1 << BOOKMARK_MARKER);
             if (bookmarkLine != -1)
             {
@@ -672,6 +672,8 @@ namespace ptraced
         // whether the bookmark list shows method calls and their returns
         public bool ShowFunctions;
 
+        private readonly SearchHistory SearchHistory = new SearchHistory();
+
         public MainForm()
         {
             InitializeComponent();
@@ -679,6 +681,17 @@ namespace ptraced
             Text = "ptraced " + AppVersion.Value;
             smartBookmarksToolStripMenuItem.Checked = Config.SmartBookmarksVisible.Value;
             splitContainer2.Panel2Collapsed = !Config.SmartBookmarksVisible.Value;
+            whitespaceToolStripMenuItem.Checked = Config.WhitespaceVisible.Value;
+            endOfLineToolStripMenuItem.Checked = Config.EolVisible.Value;
+            saveSessionOnCloseToolStripMenuItem.Checked = Config.SaveSessionOnClose.Value;
+            reloadLastTracesOnStartupToolStripMenuItem.Checked = Config.ReloadLastTracesOnStartup.Value;
+            FillSearchHistory();
+
+            // the traces of the last session that still exist
+            if (Config.ReloadLastTracesOnStartup.Value)
+            {
+                OpenTraceFiles(Config.LastSessionString.Value.Split('|').Where(File.Exists));
+            }
         }
 
         private TraceFileEditor SelectedEditor
@@ -686,12 +699,19 @@ namespace ptraced
             get { return tabControl1.SelectedTab == null ? null : (TraceFileEditor)tabControl1.SelectedTab.Tag; }
         }
 
+        private IEnumerable<TraceFileEditor> Editors
+        {
+            get { return tabControl1.TabPages.Cast<TabPage>().Select(page => (TraceFileEditor)page.Tag); }
+        }
+
         // Each file gets a tab of its own, and the last one opened is selected.
         public void OpenTraceFiles(IEnumerable<string> filenames)
         {
             foreach (var filename in filenames)
             {
-                new TraceFileEditor(filename).Render(this);
+                var editor = new TraceFileEditor(filename);
+                editor.Render(this);
+                editor.Scintilla.MarginClick += (sender, e) => UpdateBookmarkCommands();
                 tabControl1.SelectedIndex = tabControl1.TabCount - 1;
             }
         }
@@ -714,6 +734,7 @@ namespace ptraced
             {
                 SelectedEditor.Reload();
             }
+            UpdateBookmarkCommands();
         }
 
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
@@ -722,6 +743,7 @@ namespace ptraced
             {
                 SelectedEditor.Activate();
             }
+            UpdateBookmarkCommands();
         }
 
         // Hides the blocks of the unchecked modules, levels and threads, and shows only those that
@@ -738,6 +760,7 @@ namespace ptraced
                 UncheckedItems(lvLevels, item => ((LevelInfo)item.Tag).Level),
                 UncheckedItems(lvThreads, item => ((ThreadInfo)item.Tag).ThreadId),
                 tbFilter.Text.Split(';').ToList());
+            UpdateBookmarkCommands();
         }
 
         private static HashSet<string> UncheckedItems(ListView listView, Func<ListViewItem, string> key)
@@ -813,6 +836,148 @@ namespace ptraced
         {
             Config.SmartBookmarksVisible.Value = smartBookmarksToolStripMenuItem.Checked;
             splitContainer2.Panel2Collapsed = !smartBookmarksToolStripMenuItem.Checked;
+        }
+
+        private void whitespaceToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Config.WhitespaceVisible.Value = whitespaceToolStripMenuItem.Checked;
+            foreach (var editor in Editors)
+            {
+                editor.RefreshWhitespaceVisibility(whitespaceToolStripMenuItem.Checked);
+            }
+        }
+
+        private void endOfLineToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Config.EolVisible.Value = endOfLineToolStripMenuItem.Checked;
+            foreach (var editor in Editors)
+            {
+                editor.Scintilla.ViewEol = endOfLineToolStripMenuItem.Checked;
+            }
+        }
+
+        private void FillSearchHistory()
+        {
+            cbSearch.Items.Clear();
+            cbSearch.Items.AddRange(SearchHistory.Items.ToArray());
+        }
+
+        // Each search puts its text at the head of the history first.
+        private void Find(bool forward)
+        {
+            var text = cbSearch.Text;
+            if (string.IsNullOrEmpty(text))
+            {
+                return;
+            }
+
+            SearchHistory.AddExpression(text);
+            FillSearchHistory();
+            cbSearch.Text = text;
+
+            var flags = cbMatchCase.Checked ? SearchFlags.MatchCase : SearchFlags.None;
+            if (SelectedEditor != null)
+            {
+                if (forward)
+                {
+                    SelectedEditor.FindNext(text, flags);
+                }
+                else
+                {
+                    SelectedEditor.FindPrevious(text, flags);
+                }
+            }
+        }
+
+        private void findNextToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Find(true);
+        }
+
+        private void findPreviousToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Find(false);
+        }
+
+        // Next, Previous and Clear all need a line bookmark in the selected trace.
+        private void UpdateBookmarkCommands()
+        {
+            var hasBookmarks = SelectedEditor != null && SelectedEditor.HasBookmarks;
+            nextBookmarkToolStripMenuItem.Enabled = hasBookmarks;
+            previousBookmarkToolStripMenuItem.Enabled = hasBookmarks;
+            clearAllBookmarksToolStripMenuItem.Enabled = hasBookmarks;
+        }
+
+        private void toggleBookmarkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                SelectedEditor.ToggleBookmark();
+            }
+            UpdateBookmarkCommands();
+        }
+
+        private void nextBookmarkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SelectedEditor.GoToNextBookmark();
+        }
+
+        private void previousBookmarkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SelectedEditor.GoToPreviousBookmark();
+        }
+
+        private void clearAllBookmarksToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SelectedEditor.ClearAllBookmarks();
+            UpdateBookmarkCommands();
+        }
+
+        private void saveSessionOnCloseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Config.SaveSessionOnClose.Value = saveSessionOnCloseToolStripMenuItem.Checked;
+        }
+
+        private void reloadLastTracesOnStartupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Config.ReloadLastTracesOnStartup.Value = reloadLastTracesOnStartupToolStripMenuItem.Checked;
+        }
+
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (Config.SaveSessionOnClose.Value)
+            {
+                Config.LastSessionString.Value = string.Join("|", Editors.Select(editor => editor.Filename));
+            }
+        }
+
+        // One line a thread description, with the number of threads that have it.
+        internal string ThreadSummary()
+        {
+            var summary = new List<DetailedThreadInfo>();
+            foreach (var ti in SelectedEditor.TraceFile.ThreadInfos)
+            {
+                var info = new DetailedThreadInfo(ti.ThreadName);
+                var same = summary.FirstOrDefault(d => d.Description == info.Description);
+                if (same != null)
+                {
+                    same.Percentage++;
+                }
+                else
+                {
+                    summary.Add(info);
+                }
+            }
+
+            return string.Join(Environment.NewLine, summary.Select(d => d.Description + ": " + d.Percentage));
+        }
+
+        private void threadSummaryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (SelectedEditor != null)
+            {
+                MessageBox.Show(this, ThreadSummary(), "Thread summary");
+            }
         }
     }
 }
