@@ -26,12 +26,12 @@ namespace ptraced.Tests
         }
 
         // raises a control's event as a user's action would, through its protected On... method
-        internal static void Raise(object control, string method, EventArgs e)
+        private static void Raise(object control, string method, EventArgs e)
         {
             control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
         }
 
-        internal static string ClientTrace()
+        private static string ClientTrace()
         {
             return TraceFiles.Write("client.log",
                 "[07.03.2020 10:11:12.100 12 345 INFO core]",
