@@ -393,7 +393,8 @@ namespace ScintillaNET
                 int start = LineStarts[line];
                 int end = line + 1 < LineStarts.Count ? LineStarts[line + 1] : text.Length;
 
-                // one run for each stretch of the same style
+                // one run for each stretch of the same style, after the line's text before it
+                string before = "";
                 for (int runStart = start; runStart < end; )
                 {
                     int runEnd = runStart + 1;
@@ -403,8 +404,10 @@ namespace ScintillaNET
                     }
 
                     var style = Styles[styles[runStart]];
-                    float x = X(line, runStart);
-                    string run = LineText(line, runEnd - start).Substring(LineText(line, runStart - start).Length);
+                    float x = left - hScroll.Value + Measure(before);
+                    string upTo = LineText(line, runEnd - start);
+                    string run = upTo.Substring(before.Length);
+                    before = upTo;
                     using (var back = new SolidBrush(style.BackColor))
                     using (var fore = new SolidBrush(style.ForeColor))
                     {
