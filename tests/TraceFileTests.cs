@@ -177,6 +177,16 @@ namespace ptraced.Tests
             }, Bookmarks(traceFile));
             Assert.Equal("END DISPATCH /foo: done" + Environment.NewLine + "  'result': 'OK'" + Environment.NewLine,
                 traceFile.SmartBookmarks.Last().CompleteText);
+
+            // a trace still being written may end on a header: that block gets no bookmark, the others keep theirs
+            var tail = new TraceFile(TraceFiles.Write("ng1_tail.log",
+                "[2020-03-07 10:11:12,100 INFO 12 Dispatcher:run]",
+                "- BEGIN DISPATCH /OpenAccount: {'id': 1}",
+                "[2020-03-07 10:11:12,400 ERROR 14 Db:check]",
+                "EXCEPTION CAUGHT: database gone",
+                "[2020-03-07 10:11:12,500 INFO 12 Dispatcher:run]"));
+            Assert.Equal(3, tail.BlockInfos.Count);
+            Assert.Equal(new[] { "MethodCall > /OpenAccount", "GenericFailure EXCEPTION CAUGHT: database gone" }, Bookmarks(tail));
         }
 
         [Fact]

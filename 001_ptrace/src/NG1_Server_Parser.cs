@@ -41,13 +41,22 @@ namespace ptrace
 
 			/// <summary>
 			/// The line after the header decides the bookmark type. A header on the very last line
-			/// of the file would make this index run past the end.
+			/// of the file has no line after it, so that block gets no bookmark.
 			/// </summary>
 			public override void ParseSmartBookmarks()
 			{
 				foreach (TraceFileBlockInfo bi in this.TraceFile.BlockInfos)
 				{
-					string firstLineInBlock = this.TraceFile.Lines[bi.IndexOfFirstLineInBlock + 1];
+					string firstLineInBlock;
+					try
+					{
+						firstLineInBlock = this.TraceFile.Lines[bi.IndexOfFirstLineInBlock + 1];
+					}
+					catch (ArgumentOutOfRangeException)
+					{
+						// a header on the last line has no following line
+						continue;
+					}
 
 					if (firstLineInBlock.StartsWith("END DISPATCH /"))
 					{
