@@ -364,9 +364,8 @@ namespace ptrace
 						{
 							eventName = t2.Substring(0, j);
 
-							// This reads the next line without a bounds check, so a notification
-							// on the file's last line would throw.
-							k = this.TraceFile.Lines[indexOfCurrentLine + 1].IndexOf("PMTID_");
+							// A notification on the file's last line has no tag line below it.
+							k = (indexOfCurrentLine + 1 < this.TraceFile.Lines.Count) ? this.TraceFile.Lines[indexOfCurrentLine + 1].IndexOf("PMTID_") : -1;
 							if (k > 0)
 							{
 								string t4 = this.TraceFile.Lines[indexOfCurrentLine + 1].Substring(k + 6);

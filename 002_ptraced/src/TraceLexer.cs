@@ -116,6 +116,13 @@ namespace ptraced
                 }
             }
 
+            // A header line that ends the range without a newline is upgraded the same way.
+            if (startStyle != StyleDefault)
+            {
+                string option = capture.ToString();
+                startStyle = option.Contains("WARNING") ? StyleWarning : (option.Contains("ERROR") ? StyleError : startStyle);
+            }
+
             // Set the styling for the string
             scintilla.SetStyling(length, startStyle);
         }
