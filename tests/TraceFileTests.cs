@@ -49,6 +49,13 @@ namespace ptraced.Tests
                 traceFile.ModuleInfos.OrderBy(mi => mi.Module).Select(mi => mi.Module + " " + mi.NumberOfMatchingBlocks + " " + mi.Percent));
             Assert.Equal(new[] { "12 Worker 2", "13 Traceback (most recent call last): 1" },
                 traceFile.ThreadInfos.OrderBy(ti => ti.ThreadId).Select(ti => ti.ThreadId + " " + ti.ThreadName + " " + ti.NumberOfMatchingBlocks));
+
+            // a trace still being written may end on the header of a new thread: it is counted without a name
+            var tail = new TraceFile(TraceFiles.Write("tail.log",
+                Header("12.100", "12", "INFO", "core"),
+                "IThreadProc(<Worker>)",
+                Header("12.200", "13", "INFO", "core")));
+            Assert.Equal(new[] { "12 Worker", "13 " }, tail.ThreadInfos.OrderBy(ti => ti.ThreadId).Select(ti => ti.ThreadId + " " + ti.ThreadName));
         }
 
         [Fact]

@@ -713,7 +713,8 @@ namespace ptrace
 
 			public override void TryToDetermineThreadName(ThreadInfo ti, TraceFileBlockInfo bi)
 			{
-				string firstLine = this.TraceFile.Lines[bi.IndexOfFirstLineInBlock + 1];
+				// A header on the file's last line has no first line, so it gives no name.
+				string firstLine = (bi.IndexOfFirstLineInBlock + 1 < this.TraceFile.Lines.Count) ? this.TraceFile.Lines[bi.IndexOfFirstLineInBlock + 1] : "";
 				if (firstLine.StartsWith("IThreadProc(<"))
 				{
 					// Offset 13 is the length of "IThreadProc(<". The thread name ends at ">)".
