@@ -89,13 +89,13 @@ namespace ptraced.Tools
         {
             try
             {
-                RegistryKey HKLM = Registry.CurrentUser;
+                RegistryKey HKCU = Registry.CurrentUser;
                 // If the subkey does not exist yet, it is created on the first write.
-                RegistryKey key = HKLM.OpenSubKey( Name, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl );
+                RegistryKey key = HKCU.OpenSubKey( Name, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl );
 
                 if (key == null)
                 {
-                    key = HKLM.CreateSubKey( Name );
+                    key = HKCU.CreateSubKey( Name );
                 }
 
                 if (key != null)
@@ -104,7 +104,7 @@ namespace ptraced.Tools
                     key.Close();
                 }
 
-                HKLM.Close();
+                HKCU.Close();
             }
             catch (Exception)
             {
@@ -118,9 +118,9 @@ namespace ptraced.Tools
         {
             try
             {
-                RegistryKey HKLM = Registry.CurrentUser;
+                RegistryKey HKCU = Registry.CurrentUser;
                 // Read-only access is enough here; a missing subkey falls back to the default.
-                RegistryKey key = HKLM.OpenSubKey( Name, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.ExecuteKey );
+                RegistryKey key = HKCU.OpenSubKey( Name, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.ExecuteKey );
 
                 if (key != null)
                 {
@@ -129,7 +129,7 @@ namespace ptraced.Tools
                     return o;
                 }
 
-                HKLM.Close();
+                HKCU.Close();
             }
             catch (Exception)
             {
