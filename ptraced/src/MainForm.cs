@@ -123,11 +123,11 @@ namespace ptraced
             Scintilla.Styles[Style.Default].Font = "Courier New";
             Scintilla.Styles[Style.Default].Size = 12;
             Scintilla.StyleClearAll();
-            Scintilla.Styles[0].ForeColor = Color.Black;
-            Scintilla.Styles[1].ForeColor = Color.Blue;
-            Scintilla.Styles[2].ForeColor = Color.Red;
-            Scintilla.Styles[2].BackColor = Color.Ivory;
-            Scintilla.Styles[3].ForeColor = Color.Purple;
+            Scintilla.Styles[TraceLexer.StyleDefault].ForeColor = Color.Black;
+            Scintilla.Styles[TraceLexer.StyleHeader].ForeColor = Color.Blue;
+            Scintilla.Styles[TraceLexer.StyleError].ForeColor = Color.Red;
+            Scintilla.Styles[TraceLexer.StyleError].BackColor = Color.Ivory;
+            Scintilla.Styles[TraceLexer.StyleWarning].ForeColor = Color.Purple;
 
             Scintilla.Lexer = Lexer.Container;
             Scintilla.StyleNeeded += Scintilla_StyleNeeded;
