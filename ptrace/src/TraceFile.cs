@@ -358,28 +358,28 @@ namespace ptrace
             
 
             // percentage distribution
-            double ppp = BlockInfos.Count / 100.0;
+            double blocksPerPercent = BlockInfos.Count / 100.0;
 
             // ... threads
             ThreadInfos = threadId2ThreadInfo.Values.ToList();
             // Dictionary order is not a defined sort order, so callers sort with the comparers.
             foreach (var ti in ThreadInfos)
             {
-                ti.Percent = ti.NumberOfMatchingBlocks / ppp;
+                ti.Percent = ti.NumberOfMatchingBlocks / blocksPerPercent;
             }
             
             // ... modules
             ModuleInfos = modules.Values.ToList();
             foreach (var mi in ModuleInfos)
             {
-                mi.Percent = mi.NumberOfMatchingBlocks / ppp;
+                mi.Percent = mi.NumberOfMatchingBlocks / blocksPerPercent;
             }
             
             // ... levels
             LevelInfos = levels.Values.ToList();
             foreach (var li in LevelInfos)
             {
-                li.Percent = li.NumberOfMatchingBlocks / ppp;
+                li.Percent = li.NumberOfMatchingBlocks / blocksPerPercent;
             }
         }
 
