@@ -590,8 +590,7 @@ namespace ptrace
 
 			private void PAClient_AddButtonClicked(string firstLine, TraceFileBlockInfo blockInfo)
 			{
-				string buttonClicked = firstLine;
-				AddSmartBookmark(blockInfo, SmartBookmarkType.ButtonClicked, buttonClicked);
+				AddSmartBookmark(blockInfo, SmartBookmarkType.ButtonClicked, firstLine);
 			}
 
 
