@@ -457,16 +457,16 @@ namespace ptraced
         private static void FillModuleInfoListView(List<ModuleInfo> items, ListView listView)
         {
             listView.Items.Clear();
-            foreach (var ci in items)
+            foreach (var mi in items)
             {
-                var lvi = new ListViewItem(ci.Module);
+                var lvi = new ListViewItem(mi.Module);
                 // New rows start checked, so every module, level and thread is shown until the
                 // user unchecks one.
                 lvi.Checked = true;
-                lvi.Tag = ci;
+                lvi.Tag = mi;
                 // The "00.00" format pads to two integer digits. For example, 5.5 is shown as
                 // 05.50.
-                lvi.SubItems.Add(String.Format("{0:00.00}", ci.Percent));
+                lvi.SubItems.Add(String.Format("{0:00.00}", mi.Percent));
                 listView.Items.Add(lvi);
             }
         }
@@ -474,13 +474,13 @@ namespace ptraced
         private static void FillLevelInfoListView(List<LevelInfo> items, ListView listView)
         {
             listView.Items.Clear();
-            foreach (var ti in items)
+            foreach (var li in items)
             {
-                var lvi = new ListViewItem(ti.Level);
+                var lvi = new ListViewItem(li.Level);
                 lvi.Checked = true;
-                lvi.Tag = ti;
-                lvi.SubItems.Add(String.Format("{0:00.00}", ti.Percent));
-                lvi.SubItems.Add(ti.NumberOfMatchingBlocks.ToString());
+                lvi.Tag = li;
+                lvi.SubItems.Add(String.Format("{0:00.00}", li.Percent));
+                lvi.SubItems.Add(li.NumberOfMatchingBlocks.ToString());
                 listView.Items.Add(lvi);
             }
         }
